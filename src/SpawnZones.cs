@@ -4,6 +4,12 @@ public class SpawnZones : MonoBehaviour
 {
     private int _coordX, _coordZ, _edge = 50;
     public int nbrSpawn = 5;
+    public int mapSizeX = 500, mapSizeZ = 500;
+
+    private void Start()
+    {
+        Init(mapSizeX, mapSizeZ);
+    }
     /// <summary>
     /// Init ZoneSpawn and send for spawn Entities
     /// </summary>
