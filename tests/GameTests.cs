@@ -152,8 +152,7 @@ namespace Tests
         [Fact]
         public void SlopeCurveSlowsTheMoveOnSteepGround()
         {
-            EnterGame();
-            AnimationCurve slope = Player().SlopeCurveModifier;
+            AnimationCurve slope = ((GameObject)Resources.Load("Prefabs/Player")).GetComponent<Controls>().SlopeCurveModifier;
             Assert.Equal(1f, slope.Evaluate(0f));
             Assert.Equal(0.5f, slope.Evaluate(45f));
             Assert.Equal(0f, slope.Evaluate(120f));

@@ -204,7 +204,10 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 
-        internal virtual Component Copy()
+        /// <summary>
+        /// Copies the field values; a prefab's behaviours are never woken, so neither are the copies.
+        /// </summary>
+        internal Component Copy()
         {
             return (Component)MemberwiseClone();
         }
@@ -242,13 +245,6 @@ namespace UnityEngine
         {
             IEnumerator routine = (IEnumerator)Engine.Send(this, methodName);
             if (routine.MoveNext()) { Engine.coroutines.Add((this, routine)); }
-        }
-
-        internal override Component Copy()
-        {
-            MonoBehaviour copy = (MonoBehaviour)base.Copy();
-            copy.awake = copy.started = false;
-            return copy;
         }
     }
 
