@@ -9,6 +9,10 @@ public class SpawnEntities : MonoBehaviour
     private GameObject _model;
     private Vector3 _up;
     private RaycastHit _ray;
+    /// <summary>
+    /// Height above the zone that the spawn ray starts from, over any ground.
+    /// </summary>
+    private float _castHeight = 1000f;
     #endregion
 
     #region Timing_Private_Functions
@@ -51,10 +55,11 @@ public class SpawnEntities : MonoBehaviour
             // Copies the stats and then destroys the data holder. Each data object is spawned
             // exactly once.
             playerEntity.InitDatas(datas);//Init the datas of the entity instance
-            // Zones sit at height 0, so the ray is cast upward to find the ground surface above.
-            // The body is then placed 1 unit above the hit point.
-            Physics.Raycast(player.transform.position, _up, out _ray);//Raycast for spawn the entity at the grass
-            player.transform.SetPositionAndRotation(_ray.point + Vector3.up, Quaternion.identity);
+            // Zones sit at height 0 and the ground is hit only from above, so the ray is cast down
+            // from high over the zone. The body is then placed 1 unit above the hit point, or stays
+            // at the zone if no ground is hit.
+            if (Physics.Raycast(player.transform.position + _up * _castHeight, -_up, out _ray))//Raycast for spawn the entity at the grass
+            { player.transform.SetPositionAndRotation(_ray.point + Vector3.up, Quaternion.identity); }
             // Must run after InitDatas, since OnControl decides by the copied Id.
             player.GetComponent<Player>().OnControl();
         }
@@ -77,8 +82,8 @@ public class SpawnEntities : MonoBehaviour
     public void CreateEnemies()
     {
         GameObject ennemy = Instantiate(_model, transform.position, Quaternion.identity);
-        Physics.Raycast(ennemy.transform.position, _up, out _ray);
-        ennemy.transform.SetPositionAndRotation(_ray.point + Vector3.up, Quaternion.identity);
+        if (Physics.Raycast(ennemy.transform.position + _up * _castHeight, -_up, out _ray))
+        { ennemy.transform.SetPositionAndRotation(_ray.point + Vector3.up, Quaternion.identity); }
         ennemy.GetComponent<Player>().OnControl();
         ennemy.name = "TEST_ENEMY";
     }

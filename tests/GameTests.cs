@@ -51,11 +51,12 @@ namespace Tests
                 if (!player) { Assert.False(body.GetComponentInChildren<Camera>().enabled); }
             }
             Assert.Single(Object.FindObjectsOfType<TPSCamera>());
-            // The other zones, each with a test enemy, lie within the map less its edge.
+            // The other zones, each with a test enemy on the ground, lie within the map less its edge.
             foreach (GameObject enemy in Bodies().Except(party))
             {
                 Assert.InRange(enemy.transform.position.x, -475f, 475f);
                 Assert.InRange(enemy.transform.position.z, -475f, 475f);
+                Assert.InRange(enemy.transform.position.y, 5.9f, 6f);
             }
             Assert.Empty(GameObject.FindGameObjectsWithTag("Data"));
             Assert.Empty(GameObject.FindGameObjectsWithTag("Respawn"));
@@ -63,6 +64,14 @@ namespace Tests
             Run("frames 30");
             Assert.Equal(5.75f, party[0].transform.position.y, 3);
             Assert.True(Player().ground.isGrounded);
+
+            // A zone with no ground under it leaves its test enemy where the zone stands.
+            Object.Destroy(GameObject.Find("Ground"));
+            Run("frames 1");
+            GameObject zone = new GameObject("Zone");
+            zone.transform.position = new Vector3(10f, 0f, 20f);
+            zone.AddComponent<SpawnEntities>().Launch(1);
+            Assert.Contains(Bodies(), b => Distance(b.transform.position, zone.transform.position) == 0f);
         }
 
         [Fact]

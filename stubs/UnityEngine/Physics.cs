@@ -89,22 +89,19 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sweeps a sphere against the ground, from above or below. A cast that starts inside it,
-        /// goes away from it or does not reach it misses.
+        /// Sweeps a sphere down onto the ground, which is hit only from above. A cast that starts
+        /// inside or below it, goes away from it or does not reach it misses.
         /// </summary>
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
             Vector3 dir = direction.normalized;
             if (!Ground(out float height)) { return false; }
-            // 1 from above the ground, -1 from below.
-            float side = origin.y > height ? 1f : -1f;
-            float gap = (origin.y - height) * side - radius;
-            float closing = -dir.y * side;
-            if (gap <= 0f || closing <= 0f || gap / closing > maxDistance) { return false; }
-            hitInfo.point = origin + dir * (gap / closing);
+            float gap = origin.y - height - radius;
+            if (gap <= 0f || dir.y >= 0f || gap / -dir.y > maxDistance) { return false; }
+            hitInfo.point = origin + dir * (gap / -dir.y);
             hitInfo.point.y = height;
-            hitInfo.normal = Vector3.up * side;
+            hitInfo.normal = Vector3.up;
             return true;
         }
 
