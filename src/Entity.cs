@@ -132,7 +132,7 @@ public class Entity : MonoBehaviour
         // Always twice the base damage, so it must be computed after Damage.
         stats.DamageCC = 2 * stats.Damage;
         //Vig
-        stats.CC = 5 * mainStats.Agility;
+        stats.CC = 5 * mainStats.Vigilance;
         //Inf
         stats.Recrute = 10 * mainStats.Influence;
         stats.Leadership = 10 * mainStats.Influence;

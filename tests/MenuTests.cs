@@ -43,7 +43,7 @@ namespace Tests
             int health = 20 * m.Endurance + 105, hunger = 5 * m.Endurance + 60, thirst = 5 * m.Endurance + 40, energy = 5 * m.Endurance + 50;
             Assert.Equal((player.Ismale ? "Male" : "Female") + "\n_____\n" + health + "/" + health + "\n" + hunger + "/" + hunger
                 + "\n" + thirst + "/" + thirst + "\n" + energy + "/" + energy + "\n", Find<Text>("SurvivalRacialText").text);
-            Assert.Equal("1\n" + 10 * m.Agility + "\n" + 20 * m.Strength + "\n" + (50 + m.Agility / 2) + "\n" + 5 * m.Agility + "\n"
+            Assert.Equal("1\n" + 10 * m.Agility + "\n" + 20 * m.Strength + "\n" + (50 + m.Agility / 2) + "\n" + 5 * m.Vigilance + "\n"
                 + 10 * m.Influence + "\n" + 10 * m.Influence + "\n" + 10 * m.Vigilance + "\n" + 10 * m.Vigilance + "\n" + 10 * m.Vigilance + "\n",
                 Find<Text>("DetailStatsText").text);
             // Random characters spend all of their five points.
