@@ -63,9 +63,9 @@ public class MainStatsMenu : MonoBehaviour
     /// <summary>
     /// Refunds a point only while the attribute is above 1, so attributes never drop below 1.
     /// </summary>
-    int Down(int downPts)
+    int Down(int attribute)
     {
-        if (downPts > 1)
+        if (attribute > 1)
         {
             entity.mainStats.PtsLeft++;
             return 1;

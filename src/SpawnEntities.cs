@@ -8,7 +8,7 @@ public class SpawnEntities : MonoBehaviour
     /// </summary>
     private GameObject _model;
     private Vector3 _up;
-    private RaycastHit _ray;
+    private RaycastHit _hit;
     /// <summary>
     /// Height above the zone that the spawn ray starts from, over any ground.
     /// </summary>
@@ -58,8 +58,8 @@ public class SpawnEntities : MonoBehaviour
             // Zones sit at height 0 and the ground is hit only from above, so the ray is cast down
             // from high over the zone. The body is then placed 1 unit above the hit point, or stays
             // at the zone if no ground is hit.
-            if (Physics.Raycast(player.transform.position + _up * _castHeight, -_up, out _ray))//Raycast for spawn the entity at the grass
-            { player.transform.SetPositionAndRotation(_ray.point + Vector3.up, Quaternion.identity); }
+            if (Physics.Raycast(player.transform.position + _up * _castHeight, -_up, out _hit))//Raycast for spawn the entity at the grass
+            { player.transform.SetPositionAndRotation(_hit.point + Vector3.up, Quaternion.identity); }
             // Must run after InitDatas, since OnControl decides by the copied Id.
             player.GetComponent<Player>().OnControl();
         }
@@ -81,11 +81,11 @@ public class SpawnEntities : MonoBehaviour
     /// </summary>
     public void CreateEnemies()
     {
-        GameObject ennemy = Instantiate(_model, transform.position, Quaternion.identity);
-        if (Physics.Raycast(ennemy.transform.position + _up * _castHeight, -_up, out _ray))
-        { ennemy.transform.SetPositionAndRotation(_ray.point + Vector3.up, Quaternion.identity); }
-        ennemy.GetComponent<Player>().OnControl();
-        ennemy.name = "TEST_ENEMY";
+        GameObject enemy = Instantiate(_model, transform.position, Quaternion.identity);
+        if (Physics.Raycast(enemy.transform.position + _up * _castHeight, -_up, out _hit))
+        { enemy.transform.SetPositionAndRotation(_hit.point + Vector3.up, Quaternion.identity); }
+        enemy.GetComponent<Player>().OnControl();
+        enemy.name = "TEST_ENEMY";
     }
     /// <summary>
     /// Launch spawns by the id of the cahrcter (for optimization)

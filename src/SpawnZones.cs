@@ -24,7 +24,7 @@ public class SpawnZones : MonoBehaviour
         for (int i = 0; i < nbrSpawn; i++)
         {
             GameObject zoneSpawn = new GameObject("ZoneSpawn(" + i + ")");
-            SpawnEntities sce = zoneSpawn.AddComponent<SpawnEntities>();
+            SpawnEntities spawnEntities = zoneSpawn.AddComponent<SpawnEntities>();
             zoneSpawn.tag = "Respawn";
             // Int Random.Range excludes the upper bound, so x lies in [-475, 474) for that
             // example.
@@ -35,7 +35,7 @@ public class SpawnZones : MonoBehaviour
             zoneSpawn.transform.SetPositionAndRotation(origin, Quaternion.identity);
             // The loop index doubles as the zone id, so only the first zone spawns the player
             // party.
-            sce.Launch(i);
+            spawnEntities.Launch(i);
         }
     }
 }
