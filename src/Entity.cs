@@ -137,7 +137,7 @@ public class Entity : MonoBehaviour
         stats.Recrute = 10 * mainStats.Influence;
         stats.Leadership = 10 * mainStats.Influence;
         //Agi
-        stats.SpeedMove = 6f + (float)mainStats.Agility / 2f;// camera tps/fps speed
+        stats.SpeedMove = 6f + mainStats.Agility / 2f;// camera tps/fps speed
         //Vig
         stats.DetectPrey = 10 * mainStats.Vigilance;
         stats.DetectPredator = 10 * mainStats.Vigilance;

@@ -67,9 +67,8 @@ public class NewCharacter : MonoBehaviour
         // All points must be spent before the form can be closed.
         if (entity.mainStats.PtsLeft > 0)
         {
-            string ptsText = (entity.mainStats.PtsLeft > 1) ?
+            text.text = (entity.mainStats.PtsLeft > 1) ?
                 "There are " + entity.mainStats.PtsLeft + " points left." : "There is " + entity.mainStats.PtsLeft + " point left.";
-            text.text = ptsText;
             return;
         }
         else { text.text = string.Empty; }

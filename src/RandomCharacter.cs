@@ -7,7 +7,6 @@ public class RandomCharacter : MonoBehaviour {
     private List<string> _namesFem = new List<string> {"Inesa", "Surya", "Lahti", "Elka", "Lyma", "Possi",
         "Atess", "Soara", "Oska", "Azea", "Lyth", "Opal", "Atka", "Edlyn"};
     private List<string> _clans = new List<string> {"1", "2", "3" };
-    private Color _material;
 
     // Use this for initialization
     void Start () {
@@ -78,8 +77,7 @@ public class RandomCharacter : MonoBehaviour {
     public Color RandAppearance()
     {
         // Each channel is 0 to 1 inclusive, and alpha keeps the Color default of 1.
-        _material = new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f));
-        return (_material);
+        return new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f));
     }
 
     public Entity.MainStats RandMainStats()
