@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The game scene's jobs, from the menu on, typed as a user would.
+    /// What the user does in the game scene, from the menu on, typed as a user would.
     /// </summary>
     public class GameTests : Session
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The menu scene's jobs, typed as a user would.
+    /// What the user does in the menu scene, typed as a user would.
     /// </summary>
     public class MenuTests : Session
     {
